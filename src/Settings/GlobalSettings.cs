@@ -16,7 +16,7 @@ namespace MEPIFCDictEdit.Settings
 		#endregion
 		#region Properties
 		public static GlobalSettings Instance {get{return GlobalSettings.m_settings;}}
-		public string AppPathWithSlash {get{return this.m_app_path + @"\";}}
+		public string AppPathWithSlash {get{return this.m_app_path + Path.DirectorySeparatorChar;}}
 		public string AppPath {get{return this.m_app_path;}}
 		public string CurrentFileName {
 			get{ return m_current_file_name; } 

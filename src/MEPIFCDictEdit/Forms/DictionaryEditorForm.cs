@@ -24,13 +24,10 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTab;
 using Autodesk;
 using Autodesk.Aec;
 using Autodesk.Aec.ApplicationServices;
-using Autodesk.Aec.DatabaseServices;
-using Autodesk.Aec.Geometry;
 using Autodesk.Aec.Building;
 using Autodesk.Aec.Building.ApplicationServices;
 using Autodesk.Aec.Building.DatabaseServices;
@@ -522,7 +519,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             try
             {
                 FileInfo fi = new FileInfo(this.GetType().Assembly.Location);
-                string path = fi.DirectoryName + @"\" + MEPIFCLocalizer.Localizer.Instance.GetLocalizedString("HelpFileName");
+                string path = fi.DirectoryName + Path.DirectorySeparatorChar + MEPIFCLocalizer.Localizer.Instance.GetLocalizedString("HelpFileName");
                 fi = new FileInfo(path);
                 if (fi.Exists)
                 {
@@ -611,7 +608,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
                 DataRowView drv = SelectedPartCatalogDataGrid.MainView.GetRow(e.RowHandle) as DataRowView;
                 if (drv == null) return;
 
-                if (((CatalogPartTable.Group)drv["Group"]) == CatalogPartTable.Group.Basic)
+                if (((CatalogPartTable.Group)drv["Group"]) == CatalogPartTable.Group.BasicTable)
                 {
                     if (e.Column.FieldName == "Value" && ((bool)drv["Visible"]))
                     {
@@ -674,7 +671,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
                 foreach (System.Data.DataRow r in cpt.Rows)
                 {
                     // exclude propname and basictable group.
-                    if ((CatalogPartTable.Group)r["Group"] == CatalogPartTable.Group.Basic &&
+                    if ((CatalogPartTable.Group)r["Group"] == CatalogPartTable.Group.BasicTable &&
                         (string)r["Name"] != CatalogPropName)
                     {
                         r["Value"] = SelectedRow.Row[(string)r["Name"]];

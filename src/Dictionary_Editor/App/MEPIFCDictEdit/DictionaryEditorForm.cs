@@ -1,6 +1,5 @@
 using System.Globalization;
 using ACA = Autodesk.AutoCAD.ApplicationServices;
-using AW = Autodesk.AutoCAD.Windows;
 using System.Data;
 using System.Drawing;
 using System;
@@ -13,7 +12,6 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.Handler;
 using DevExpress.XtraGrid.Views.Base;
 using DC = DevExpress.Utils;
 using DXEM = DevExpress.XtraEditors.Mask;

@@ -14,7 +14,6 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Grid;
-    using DevExpress.XtraGrid.Views.Grid.ViewInfo;
     using DevExpress.XtraLayout;
     using DevExpress.XtraTab;
     using DevExpress.XtraTreeList;

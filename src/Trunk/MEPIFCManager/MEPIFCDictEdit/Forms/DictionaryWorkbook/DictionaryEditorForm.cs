@@ -272,7 +272,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
         partSelection.Type = m_SelectedPartTreeNodeData.PartType;
         partSelection.SubType = m_SelectedPartTreeNodeData.PartSubType;
 
-        DataRow[] list = partData.Select(String.Format("{0} IN ('{1}','{2}')", CatalogPartTable.ColumnGroup, (int)DataGroup.DataGroupDefinition, (int)DataGroup.DataGroupSize));
+        DataRow[] list = partData.Select(String.Format("{0} IN ('{1}','{2}')", CatalogPartTable.colGroup, (int)DataGroup.DataGroupDefinition, (int)DataGroup.DataGroupSize));
         string changedKey = string.Empty;
         object changedValue = false;
 
@@ -300,26 +300,26 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
         excluded.Add(Context.DataContextPartHideIsolationDevice);
         foreach (DataRow row in list)
         {
-          Context currentContext = (Context)row[CatalogPartTable.ColumnContext];
+          Context currentContext = (Context)row[CatalogPartTable.fldContext];
           if (!excluded.Contains(currentContext))
           {
-            if (row[CatalogPartTable.ColumnName].ToString().Equals(changedKey))
+            if (row[CatalogPartTable.fldName].ToString().Equals(changedKey))
             {
-              row[CatalogPartTable.ColumnValue] = changedValue;
+              row[CatalogPartTable.fldValue] = changedValue;
             }
-            switch ((CatalogDataType)row[CatalogPartTable.ColumnType])
+            switch ((CatalogDataType)row[CatalogPartTable.fldDataType])
             {
               case CatalogDataType.CatalogDataBoolean:
-                partSelection.AddSizeParameter((Context)row[CatalogPartTable.ColumnContext], (int)row[CatalogPartTable.ColumnIndex], (bool)row[CatalogPartTable.ColumnValue]);
+                partSelection.AddSizeParameter((Context)row[CatalogPartTable.fldContext], (int)row[CatalogPartTable.fldIndex], (bool)row[CatalogPartTable.fldValue]);
                 break;
               case CatalogDataType.CatalogDataShort:
-                partSelection.AddSizeParameter((Context)row[CatalogPartTable.ColumnContext], (int)row[CatalogPartTable.ColumnIndex], (int)row[CatalogPartTable.ColumnValue]);
+                partSelection.AddSizeParameter((Context)row[CatalogPartTable.fldContext], (int)row[CatalogPartTable.fldIndex], (int)row[CatalogPartTable.fldValue]);
                 break;
               case CatalogDataType.CatalogDataDouble:
-                partSelection.AddSizeParameter((Context)row[CatalogPartTable.ColumnContext], (int)row[CatalogPartTable.ColumnIndex], (double)row[CatalogPartTable.ColumnValue]);
+                partSelection.AddSizeParameter((Context)row[CatalogPartTable.fldContext], (int)row[CatalogPartTable.fldIndex], (double)row[CatalogPartTable.fldValue]);
                 break;
               case CatalogDataType.CatalogDataString:
-                partSelection.AddSizeParameter((Context)row[CatalogPartTable.ColumnContext], (int)row[CatalogPartTable.ColumnIndex], (string)row[CatalogPartTable.ColumnValue]);
+                partSelection.AddSizeParameter((Context)row[CatalogPartTable.fldContext], (int)row[CatalogPartTable.fldIndex], (string)row[CatalogPartTable.fldValue]);
                 break;
             }
           }
