@@ -23,7 +23,7 @@ intptr_t SetWindowsHookEx(int id, HOOKPROC proc, void *hinst, int thread)
   for (int i = 0; i < MAX_HOOKS; i++)
     if (!hooks[i].proc) {
       hooks[i].proc = proc;
-      hooks[i].thread = thread ? thread : GetCurrentThreadId();
+      hooks[i].thread = thread; // 0: every thread
       hooks[i].order = next_order++;
       return i + 1;
     }
@@ -42,7 +42,7 @@ static intptr_t call_before(long order, int code, intptr_t wparam, intptr_t lpar
 {
   int thread = GetCurrentThreadId(), found = -1;
   for (int i = 0; i < MAX_HOOKS; i++)
-    if (hooks[i].proc && hooks[i].thread == thread && hooks[i].order < order && (found < 0 || hooks[i].order > hooks[found].order))
+    if (hooks[i].proc && (hooks[i].thread == thread || !hooks[i].thread) && hooks[i].order < order && (found < 0 || hooks[i].order > hooks[found].order))
       found = i;
   if (found < 0) return 0;
   long outer = running_order;

@@ -709,7 +709,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
                     }
                     else
                     {
-                        e.DisplayText = Autodesk.Aec.Building.DatabaseServices.Utility.GetLocalString(e.Value);
+                        e.DisplayText = Autodesk.Aec.Building.DatabaseServices.Utility.GetLocalString((CatalogDataType)e.Value);
                     }
                 }
                 else if (e.Column.FieldName == "Context")

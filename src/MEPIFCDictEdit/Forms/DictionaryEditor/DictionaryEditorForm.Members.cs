@@ -211,7 +211,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
       profile.TransformBy(Matrix3d.Scaling(m_current_dwg_measurement == MeasurementValue.English ? m_ucs_axis_size / 25.4 : m_ucs_axis_size, Point3d.Origin));
       DBObjectCollection curves = new DBObjectCollection();
       curves.Add(profile);
-      Region region = Region.CreateFromCurves(curves)[0] as Region;
+      Region region = Autodesk.AutoCAD.DatabaseServices.Region.CreateFromCurves(curves)[0] as Region;
       profile.Dispose();
 
       Vector3d[] axes = { Vector3d.XAxis, Vector3d.YAxis, Vector3d.ZAxis };

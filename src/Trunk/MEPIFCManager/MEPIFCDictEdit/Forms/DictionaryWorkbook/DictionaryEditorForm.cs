@@ -123,7 +123,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
           pointsPoly.TransformBy(Matrix3d.Scaling(ext_fac, Point3d.Origin));
           DBObjectCollection polyColl = new DBObjectCollection();
           polyColl.Add(pointsPoly);
-          DBObjectCollection regioncol = Region.CreateFromCurves(polyColl);
+          DBObjectCollection regioncol = Autodesk.AutoCAD.DatabaseServices.Region.CreateFromCurves(polyColl);
           polyColl.Dispose();
           pointsPoly.Dispose();
           Region ucsProfileRegion = regioncol[0] as Region;
