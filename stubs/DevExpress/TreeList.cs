@@ -109,11 +109,14 @@ namespace DevExpress.XtraTreeList
 
         void DrawNode(object sender, DrawTreeNodeEventArgs e)
         {
-            e.DrawDefault = true;
-            if (!(e.Node.Tag is TreeListNode node)) return;
+            if (!(e.Node.Tag is TreeListNode node)) { e.DrawDefault = true; return; }
             var appearance = new AppearanceObject { Font = e.Node.NodeFont ?? View.Font };
             NodeCellStyle?.Invoke(this, new GetCustomNodeCellStyleEventArgs(node, Columns.FirstOrDefault(), appearance));
             if (appearance.Font != null && !appearance.Font.Equals(e.Node.NodeFont ?? View.Font)) e.Node.NodeFont = appearance.Font;
+            bool selected = (e.State & TreeNodeStates.Selected) != 0;
+            if (selected) e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds);
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont ?? View.Font, e.Bounds, selected ? SystemColors.HighlightText : View.ForeColor,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
         }
 
         // Repaints (and so restyles) the nodes when the tree or its form is invalidated.
