@@ -341,6 +341,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
          }
          this.FillDictionaryDataTableWithPropertySet(_dTable,
             IFCPropertySetTemplatesDropDown.Properties.Items[IFCPropertySetTemplatesDropDown.SelectedIndex] as string);
+         this.RecalculatePartEditorExpressions();
          SelectedPartEditorGridMainView.ExpandAllGroups();
          SelectedPartEditorGridMainView.BestFitColumns();
          this.SelectedPartEditorGrid.Focus();

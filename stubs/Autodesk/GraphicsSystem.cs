@@ -90,6 +90,7 @@ namespace Autodesk.AutoCAD.GraphicsSystem
       Position = position;
       Target = target;
       UpVector = upVector;
+      UpVector = EyeY; // the camera's up vector is kept perpendicular to the viewing direction
       FieldWidth = fieldWidth;
       FieldHeight = fieldHeight;
     }
@@ -112,17 +113,17 @@ namespace Autodesk.AutoCAD.GraphicsSystem
       SetView(Position + d, Target + d, UpVector, FieldWidth, FieldHeight);
     }
 
-    /// <summary>Turns the camera about the target: by x about the eye X axis, then by y about the eye Y axis.</summary>
+    /// <summary>Turns the camera about the target: by x about its up vector, then by y about the eye X axis.</summary>
     public void Orbit(double x, double y)
     {
-      var m = Matrix3d.Rotation(y, EyeY, Target) * Matrix3d.Rotation(x, EyeX, Target);
+      var m = Matrix3d.Rotation(y, EyeX, Target) * Matrix3d.Rotation(x, UpVector, Target);
       SetView(Position.TransformBy(m), Target, UpVector.TransformBy(m), FieldWidth, FieldHeight);
     }
 
     /// <summary>Turns the camera's up vector about the viewing direction.</summary>
     public void Roll(double angle)
     {
-      SetView(Position, Target, UpVector.TransformBy(Matrix3d.Rotation(angle, EyeZ, Target)), FieldWidth, FieldHeight);
+      SetView(Position, Target, UpVector.TransformBy(Matrix3d.Rotation(angle, -EyeZ, Target)), FieldWidth, FieldHeight);
     }
 
     /// <summary>World to eye coordinates (origin at the camera position).</summary>

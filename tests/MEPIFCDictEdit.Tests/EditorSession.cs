@@ -213,13 +213,14 @@ namespace MEPIFCDictEdit.Tests
 			typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, args);
 		}
 
-		/// <summary>Presses a mouse button (its button-down message and key flag) in the middle of the control, moves and releases it.</summary>
-		public static void Drag(Control control, int buttonDown, int button)
+		/// <summary>Presses a mouse button (its button-down message and key flag) in the middle of the control (as the preview's
+		/// trackball counts it), moves it by dx, dy and releases it.</summary>
+		public static void Drag(Control control, int buttonDown, int button, int dx, int dy)
 		{
-			int x = control.Width / 2, y = control.Height / 2;
+			int x = (control.ClientSize.Width + 1) / 2, y = (control.ClientSize.Height + 1) / 2;
 			Mouse(control, buttonDown, button, x, y);
-			Mouse(control, 0x0200, button, x + 20, y + 10);
-			Mouse(control, buttonDown + 1, 0, x + 20, y + 10);
+			Mouse(control, 0x0200, button, x + dx, y + dy);
+			Mouse(control, buttonDown + 1, 0, x + dx, y + dy);
 		}
 
 		public static Point3d Centre(Entity entity)

@@ -114,6 +114,7 @@ namespace MEPIFCDictEdit.Tests
 			s.Part(Elbow);
 			s.Template(ElbowPSet);
 			Assert.Equal(ElbowPSet, Cell(s.Editor, DictionaryDataTable.PropIFCPSetName, "Value"));
+			Assert.Equal(100.0, Cell(s.Editor, "NominalDiameter", "Result")); // recalculated at once
 			Assert.Equal(new object[] { "BEND", "D1", "R", "Ang", "" },
 				new[] { "PredefinedType", "NominalDiameter", "BendRadius", "BendAngle", "Reference" }.Select(p => Cell(s.Editor, p, "Value")));
 			Assert.Equal("Bend radius", Cell(s.Editor, "BendRadius", "Label"));
@@ -188,6 +189,11 @@ namespace MEPIFCDictEdit.Tests
 			Solid3d xAxis = s.Get<Solid3d>("m_TransformedUcsXAxis");
 			Assert.Contains(xAxis, s.Preview.Entities);
 			Near(new Point3d(100, 50, 10), Centre(xAxis)); // the X arrow turned to Y, moved by the translation
+			Type(grid, "Rotation Y", "Value", "Ang"); // an expression over the part's record: 90
+			Near(new Point3d(100, 0, -40), Centre(s.Get<Solid3d>("m_TransformedUcsXAxis"))); // turned to -Z first
+			s.Part(Box);
+			s.Part(Elbow);
+			Near(new Point3d(100, 0, -40), Centre(s.Get<Solid3d>("m_TransformedUcsXAxis"))); // drawn again with the part
 		});
 
 		[Fact]
@@ -211,12 +217,16 @@ namespace MEPIFCDictEdit.Tests
 		[Fact]
 		public void Job11_ClearingThePropertySetAsksAndDropsTheEntry() => Run(s =>
 		{
-			TreeListNode part = s.Part(Box);
-			s.Template(BoxPSet);
+			TreeListNode part = s.Part(Elbow);
+			s.Template(ElbowPSet);
 			Assert.True(s.IsBold(part));
+			s.Click("BtnAddRotateAroundZ");
+			Type(s.Editor, "Rotation Z", "Value", "90");
+			Assert.Contains(s.Get<Solid3d>("m_TransformedUcsXAxis"), s.Preview.Entities);
 			s.Answer("Clear property set", "Yes");
 			s.Click("BtnClearPropertySet");
 			Assert.Null(s.Get<GridControl>("SelectedPartEditorGrid").DataSource);
+			Assert.DoesNotContain(s.Get<Solid3d>("m_TransformedUcsXAxis"), s.Preview.Entities);
 			Assert.False(s.IsBold(part));
 		});
 
@@ -241,12 +251,11 @@ namespace MEPIFCDictEdit.Tests
 			s.Click("BtnNew");
 			Assert.Equal("IFC Dictionary Editor - Unnamed", s.Form.Text);
 			Assert.False(s.IsBold(part));
+			Assert.Null(s.Get<GridControl>("SelectedPartEditorGrid").DataSource);
 			s.ChooseFile(path);
 			s.Click("BtnLoad");
 			Assert.Equal(caption, s.Form.Text);
 			Assert.True(s.IsBold(part));
-			s.Part(Elbow);
-			s.Part(Box);
 			Assert.NotEqual(-1, Row(s.Editor, "NewProperty1"));
 			Assert.Equal(-1, Row(s.Editor, "NewProperty2"));
 			File.Delete(path);
@@ -257,6 +266,8 @@ namespace MEPIFCDictEdit.Tests
 		{
 			var page = s.Get<XtraTabPage>("DomainTypeHierarchyPage");
 			Assert.False(page.PageVisible);
+			KeyboardMessageFilter.Key(0x50, true); // a P on its own first, as in a property name
+			KeyboardMessageFilter.Key(0x50, false);
 			foreach (int key in new[] { 0x11, 0x12, 0x50 })
 				KeyboardMessageFilter.Key(key, true);
 			foreach (int key in new[] { 0x50, 0x12, 0x11 })
@@ -295,11 +306,23 @@ namespace MEPIFCDictEdit.Tests
 			Mouse(preview, 0x020A, 120 << 16, 50, 50); // wheel forward
 			Assert.True(view.FieldWidth < width);
 			Point3d target = view.Target, position = view.Position;
-			Drag(preview, 0x0201, 1); // left button
+			Vector3d up = view.UpVector;
+			Drag(preview, 0x0201, 1, 20, 0); // left button, across: turns about the up vector
 			Near(target, view.Target);
+			Near(up, view.UpVector);
 			Assert.True(position.DistanceTo(view.Position) > 0.01);
 			Assert.Equal(target.DistanceTo(position), target.DistanceTo(view.Position), 6);
-			Drag(preview, 0x0207, 0x10); // middle button
+			// A drag right and down turns the view about the axis perpendicular to it on the screen, eye X + eye Y.
+			Func<Vector3d> axis = () =>
+			{
+				Vector3d z = (view.Position - view.Target).GetNormal(), x = view.UpVector.CrossProduct(z).GetNormal();
+				return x + z.CrossProduct(x);
+			};
+			Vector3d before = axis();
+			Drag(preview, 0x0201, 1, 20, 20);
+			Near(before, axis());
+			Assert.True((up - view.UpVector).Length > 0.01);
+			Drag(preview, 0x0207, 0x10, 20, 10); // middle button
 			Assert.True(target.DistanceTo(view.Target) > 0.01);
 		});
 

@@ -213,6 +213,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 					dict.DataSet.Tables.Remove(dict);
 					dict.Dispose();
 					this.CurrentPartCatalogTree.Invalidate(true);
+					this.UpdateTransformedUCSTripod();
 				}
 			}catch{
 			}

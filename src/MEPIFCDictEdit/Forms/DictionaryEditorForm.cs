@@ -321,6 +321,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
                 EnableSave(false);
                 UpdateFormCaption();
+                ElementSourceTab_SelectedPageChanged(ElementSourceTab, new TabPageChangedEventArgs(null, ElementSourceTab.SelectedTabPage));
                 Invalidate(true);
             }
             catch (Exception ex)
@@ -386,6 +387,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             GlobalSettings.Instance.CurrentFileName = MEPIFCLocalizer.Localizer.Instance.GetLocalizedString("File.Unnamed");
 
             UpdateFormCaption();
+            ElementSourceTab_SelectedPageChanged(ElementSourceTab, new TabPageChangedEventArgs(null, ElementSourceTab.SelectedTabPage));
             Invalidate(true);
         }
 

@@ -350,12 +350,12 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
         {
           DomainTypeHierarchyPage.PageVisible = true;
           ElementSourceTab.SelectedTabPage = DomainTypeHierarchyPage;
+
+          if (_hook.ToInt32() != 0)
+            UnhookWindowsHookEx(new System.Runtime.InteropServices.HandleRef(null, _hook));
+
+          _hook = new IntPtr(0);
         }
-
-        if (_hook.ToInt32() != 0)
-          UnhookWindowsHookEx(new System.Runtime.InteropServices.HandleRef(null, _hook));
-
-        _hook = new IntPtr(0);
       }
 
       return CallNextHookEx(new System.Runtime.InteropServices.HandleRef(null, _hook), nCode, wParam, lParam);

@@ -16,6 +16,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using AcadPreview.Enum;
 using MEPIFCCommon.Data;
+using MEPIFCCommon.Eval;
 using MEPIFCDictEdit.Data;
 using MEPIFCDictEdit.Data.IFCPropertySetTemplates;
 using MEPIFCDictEdit.Settings;
@@ -113,6 +114,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
       SelectedPartEditorGridMainView.EndDataUpdate();
 
       RecalculatePartEditorExpressions();
+      UpdateTransformedUCSTripod();
     }
 
     // Any change a user makes to the dictionary enables Save
@@ -183,7 +185,16 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             translation = (Vector3d)row[DictionaryDataTable.ColResult];
           else if (type == PropertyType.RotateAroundX || type == PropertyType.RotateAroundY || type == PropertyType.RotateAroundZ)
           {
-            double angle = Convert.ToDouble(row[DictionaryDataTable.ColValue], CultureInfo.InvariantCulture) * Math.PI / 180.0;
+            double angle;
+            try
+            {
+              angle = Convert.ToDouble(Eval.Evaluate(new EvalContext(m_SelectedPartExpandedDataTable.DataRecords[0]), row[DictionaryDataTable.ColValue].ToString()),
+                CultureInfo.InvariantCulture) * Math.PI / 180.0;
+            }
+            catch
+            {
+              continue; // a value that does not evaluate leaves the rotation out
+            }
             Vector3d axis = type == PropertyType.RotateAroundX ? Vector3d.XAxis : (type == PropertyType.RotateAroundY ? Vector3d.YAxis : Vector3d.ZAxis);
             rotation = Matrix3d.Rotation(angle, axis, Point3d.Origin) * rotation;
           }
