@@ -191,10 +191,10 @@ namespace MEPIFCDictEdit.Data.IFCPropertySetTemplates
                 return ret;
             }
 
-            int domain = Convert.ToInt32(nav.GetAttribute("domain", string.Empty));
-            int type = Convert.ToInt32(nav.GetAttribute("type", string.Empty));
+            this.currentMEPDomain = Convert.ToInt32(nav.GetAttribute("domain", string.Empty));
+            this.currentMEPPartType = Convert.ToInt32(nav.GetAttribute("type", string.Empty));
 
-            return GetTemplateFor(domain, type);
+            return GetTemplate(xPath);
         }
 
         private static string ToXPathLiteral(string value)
@@ -212,11 +212,11 @@ namespace MEPIFCDictEdit.Data.IFCPropertySetTemplates
         }
 
 
-        public IFCPropertySetTemplate GetTemplate()
+        public IFCPropertySetTemplate GetTemplate(string xPath = null)
         {
             IFCPropertySetTemplate ret = null;
 
-            string xPath = this.CurrentXPathExpression;
+            xPath = xPath ?? this.CurrentXPathExpression;
 
             if (!propertyMapCache.ContainsKey(xPath))
             {

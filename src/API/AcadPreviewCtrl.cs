@@ -65,6 +65,7 @@ namespace AcadPreview
           m_Device.Dispose();
           m_Device = null;
         }
+        base.Dispose(disposing);
       }
       m_Disposed = true;
     }
@@ -119,6 +120,8 @@ namespace AcadPreview
       {
         if(null != m_View)
         {
+          if(null != m_Device)
+            m_Device.Erase(m_View);
           m_View.EraseAll();
           m_View.Dispose();
         }

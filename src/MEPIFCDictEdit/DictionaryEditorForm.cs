@@ -334,6 +334,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             _dTable = m_IFCDictionary.Lookup(m_SelectedPartTreeNodeData.DictionaryDataTableGuid, true);
             if (_dTable == null)
             {
+               IFCPropertySetTemplatesDropDown_PreventSelectedIndexChangedEvent = false;
                return;
             }
             this.InitializePartEditorGrid(_dTable);

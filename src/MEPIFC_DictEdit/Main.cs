@@ -27,21 +27,26 @@ namespace MEPIFCDictEdit
 		[SecurityPermissionAttribute(SecurityAction.Demand, Flags=SecurityPermissionFlag.ControlAppDomain)]
 		public void cmdIFCDictEditor() // this method can have any name
 		{
+			DictionaryEditorForm frmEditor = null;
 			try
 			{
 				System.Windows.Forms.Application.ThreadException += ThreadExceptionEventHandler;
 				System.AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
-				DictionaryEditorForm frmEditor = new DictionaryEditorForm();
+				frmEditor = new DictionaryEditorForm();
 				Application.ShowModalDialog(frmEditor);
-				frmEditor.Dispose();
-
-				System.AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
-				System.Windows.Forms.Application.ThreadException -= ThreadExceptionEventHandler;
 			}
 			catch (System.Exception e)
 			{
 				UniversalExceptionHandler(this, e, null);
+			}
+			finally
+			{
+				if (frmEditor != null)
+					frmEditor.Dispose();
+
+				System.AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
+				System.Windows.Forms.Application.ThreadException -= ThreadExceptionEventHandler;
 			}
 		}
 

@@ -42,22 +42,28 @@ namespace MEPIFCDictEdit.Tests
 		}
 
 		[Fact]
-		public void Job02_CommandOpensLocalizedEditorAndAsksBeforeClosingWithUnsavedChanges() => Run(s =>
+		public void Job02_CommandOpensLocalizedEditorAndAsksBeforeClosingWithUnsavedChanges()
 		{
-			Assert.Equal("IFC Dictionary Editor - Unnamed", s.Form.Text);
-			Assert.Equal("File", s.Get<BarItem>("mnuFile").Caption);
-			Assert.Equal("Save the dictionary", s.Get<BarItem>("BtnSave").Hint);
-			s.Part(Box);
-			s.Template(BoxPSet);
-			bool closes = false;
-			s.Form.FormClosing += (o, e) => closes = !e.Cancel;
-			s.Answer("Unsaved changes", "Cancel");
-			s.Click("mnuFileExit");
-			Assert.False(closes);
-			s.Answer("Unsaved changes", "No");
-			s.Form.Close(); // as the window's close button does
-			Assert.True(closes);
-		});
+			AcadPreviewCtrl preview = null;
+			Run(s =>
+			{
+				preview = s.Get<AcadPreviewCtrl>("m_AcadPreviewCtrl");
+				Assert.Equal("IFC Dictionary Editor - Unnamed", s.Form.Text);
+				Assert.Equal("File", s.Get<BarItem>("mnuFile").Caption);
+				Assert.Equal("Save the dictionary", s.Get<BarItem>("BtnSave").Hint);
+				s.Part(Box);
+				s.Template(BoxPSet);
+				bool closes = false;
+				s.Form.FormClosing += (o, e) => closes = !e.Cancel;
+				s.Answer("Unsaved changes", "Cancel");
+				s.Click("mnuFileExit");
+				Assert.False(closes);
+				s.Answer("Unsaved changes", "No");
+				s.Form.Close(); // as the window's close button does
+				Assert.True(closes);
+			});
+			Assert.True(preview.IsDisposed); // with the closed form
+		}
 
 		[Fact]
 		public void Job03_CatalogTreeShowsDomainsCatalogsAndPartsAsNodesOpen() => Run(s =>
@@ -194,6 +200,15 @@ namespace MEPIFCDictEdit.Tests
 			s.Part(Box);
 			s.Part(Elbow);
 			Near(new Point3d(100, 0, -40), Centre(s.Get<Solid3d>("m_TransformedUcsXAxis"))); // drawn again with the part
+			((System.Data.DataRowView)s.Editor.GetRow(Row(s.Editor, "Displacement"))).Row[DictionaryDataTable.ColValue] = DBNull.Value; // no vector
+			Edit(s.Editor, "Displacement", "Value", e =>
+			{
+				var vector = (PopupContainerEdit)e;
+				vector.ShowPopup();
+				Assert.All(vector.Properties.PopupControl.Controls.OfType<TextEdit>(), delta => Assert.Equal("0", delta.Text)); // not the last vector's
+				vector.ClosePopup();
+			});
+			Assert.Equal("[ 0; 0; 0 ]", Text(s.Editor, "Displacement", "Value"));
 		});
 
 		[Fact]
@@ -244,6 +259,14 @@ namespace MEPIFCDictEdit.Tests
 			Assert.Equal(caption, s.Form.Text);
 			Assert.False(save.Enabled);
 			s.Click("BtnAddUserProperty");
+			string told = null;
+			using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.None)) // the file is locked
+			{
+				s.Expect(f => { told = ((UnhandledExceptionForm)f).Msg.Text; Button(f, "Ok").PerformClick(); });
+				s.Click("BtnSave");
+			}
+			Assert.Contains("** Exception:", told);
+			Assert.True(save.Enabled);
 			s.Click("BtnSave");
 			Assert.Contains("NewProperty1", File.ReadAllText(path));
 			s.Click("BtnAddUserProperty");

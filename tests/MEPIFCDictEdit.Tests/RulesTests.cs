@@ -197,9 +197,10 @@ namespace MEPIFCDictEdit.Tests
 
 		[Theory]
 		[InlineData("Fitting", 301)]
+		[InlineData("Other fitting", 301)] // not the first set of its type
 		[InlineData("Say \"hi\"", 302)]
 		[InlineData("It's \"both\"", 303)]
-		public void TemplateByNameFindsNamesWithQuotes(string name, int type)
+		public void TemplateByNameFindsTheNamedSetAlsoBesideOthersOfItsTypeOrWithQuotes(string name, int type)
 		{
 			IFCPropertySetTemplate template = Sample().GetTemplateByName(name);
 			Assert.Equal(name, template.Name);

@@ -479,8 +479,9 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
                 UpdateFormCaption();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Main.UniversalExceptionHandler(this, ex, null);
                 return DialogResult.Cancel;
             }
 

@@ -323,7 +323,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 						if (m_SelectedPartTreeNodeData.IsDomainType)
 						{
 							m_IFCPropSetTemplates.CurrentMEPDomain = IFCPropertySetTemplate.ProxyDomain;
-							m_IFCPropSetTemplates.CurrentMEPPartType = IFCPropertySetTemplate.ProxyDomain;
+							m_IFCPropSetTemplates.CurrentMEPPartType = IFCPropertySetTemplate.ProxyPartType;
 						}
 						else if (m_SelectedPartTreeNodeData.IsCatalogEntry)
 						{

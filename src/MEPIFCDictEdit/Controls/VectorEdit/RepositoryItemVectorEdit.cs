@@ -175,6 +175,8 @@ namespace MEPIFCDictEdit.Controls.VectorEdit
         yCoord.Text = (vectorEdit.EditValue as string[])[1];
         zCoord.Text = (vectorEdit.EditValue as string[])[2];
       }
+      else
+        xCoord.Text = yCoord.Text = zCoord.Text = "0";
 
       int margin = 3;
       int labelsize = 8;

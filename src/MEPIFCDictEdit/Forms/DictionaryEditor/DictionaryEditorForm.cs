@@ -103,8 +103,10 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
             }
         }
 
+        private Font m_RegularNodeFont, m_BoldNodeFont;
+
         private void PartTree_NodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e) {
-            e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Regular);
+            e.Appearance.Font = m_RegularNodeFont ?? (m_RegularNodeFont = new Font(e.Appearance.Font, FontStyle.Regular));
             if (this.m_IFCDictionary == null) {
                 return;
             }
@@ -119,7 +121,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
             if (this.m_IFCDictionary.HasTable(treeNodeData.DictionaryDataTableGuid) == false) {
                 return;
             }
-            e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+            e.Appearance.Font = m_BoldNodeFont ?? (m_BoldNodeFont = new Font(e.Appearance.Font, FontStyle.Bold));
         }
 
         private void ElementSourceTab_SelectedPageChanged(object sender, TabPageChangedEventArgs e) {

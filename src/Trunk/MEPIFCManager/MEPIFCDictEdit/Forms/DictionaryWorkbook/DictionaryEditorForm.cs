@@ -170,82 +170,84 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
       if (m_SelectedPartPreviewMemberEntity != null)
       {
-        Transaction tr = Application.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction();
-        foreach (ConnectionComponentMember ccm in m_SelectedPartPreviewMemberEntity.ConnectionComponentMembers)
+        using (Transaction tr = Application.DocumentManager.MdiActiveDocument.TransactionManager.StartTransaction())
         {
-          if (!ccm.IsCurveConnector && ccm.NodeId > 0)
+          foreach (ConnectionComponentMember ccm in m_SelectedPartPreviewMemberEntity.ConnectionComponentMembers)
           {
-            if (ccm.ProfileId.IsValid)
+            if (!ccm.IsCurveConnector && ccm.NodeId > 0)
             {
-              ProfileDefinition portProfile = null;
-              try { portProfile = tr.GetObject(ccm.ProfileId, OpenMode.ForRead) as ProfileDefinition; } catch { }
-              if (portProfile != null)
+              if (ccm.ProfileId.IsValid)
               {
-                Vector3d ptNormal;
-                if (m_SelectedPartPreviewMemberEntity.GetType() == typeof(MultiViewPart))
+                ProfileDefinition portProfile = null;
+                try { portProfile = tr.GetObject(ccm.ProfileId, OpenMode.ForRead) as ProfileDefinition; } catch { }
+                if (portProfile != null)
                 {
-                  // Get the normal (direction) value from the connector
-                  Vector3d direction = ccm.Direction;
-                  ptNormal = direction.GetNormal();
+                  Vector3d ptNormal;
+                  if (m_SelectedPartPreviewMemberEntity.GetType() == typeof(MultiViewPart))
+                  {
+                    // Get the normal (direction) value from the connector
+                    Vector3d direction = ccm.Direction;
+                    ptNormal = direction.GetNormal();
+                  }
+                  else
+                  {
+                    // Use the direction tangent to the PartModel at this connector
+                    Vector3d directionTangent = m_SelectedPartPreviewMemberEntity.GetLayoutNodeDirectionAtPoint(ccm.Point);
+                    ptNormal = directionTangent.GetNormal();
+                  }
+
+                  // Define a roll vector (as though at point 0,0,0)
+                  Vector3d rotationVector = m_SelectedPartPreviewMemberEntity.GetLayoutNodeProfileDefinitionRotationDirection(ccm.NodeId);
+
+                  // Define a crossing-vectors (as though at point 0,0,0)
+                  Vector3d rotationVector2 = rotationVector.GetNormal();
+                  Vector3d ptNormal2 = ptNormal.GetNormal();
+                  Vector3d crossVector = ptNormal2.CrossProduct(rotationVector2).GetNormal();
+
+                  // Align the coordinate system for this point, using the member's orientation
+                  Matrix3d currentUCS = Matrix3d.AlignCoordinateSystem(
+                    Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis, Vector3d.ZAxis,
+                    ccm.Point,                                         // translated amount
+                    rotationVector2,                                             // +X
+                    crossVector,                                            // +Y
+                    ptNormal2);
+
+                  if (portProfile.ProfileShape == BuiltInShape.Rectangular)
+                  {
+                    // Simple rectangular port
+                    double ext_fac = Math.Min(portProfile.NominalWidth, portProfile.NominalHeight) / 40.0;
+                    // Rectangular Port
+                    Solid3d targetMarkerOuter = new Solid3d();
+                    targetMarkerOuter.SetDatabaseDefaults(Application.DocumentManager.MdiActiveDocument.Database);
+                    targetMarkerOuter.CreateBox(portProfile.NominalWidth + ext_fac, portProfile.NominalHeight + ext_fac, ext_fac);
+                    Solid3d targetMarkerInner = new Solid3d();
+                    targetMarkerInner.CreateBox(portProfile.NominalWidth - ext_fac, portProfile.NominalHeight - ext_fac, ext_fac * 2.0);
+                    targetMarkerOuter.BooleanOperation(BooleanOperationType.BoolSubtract, targetMarkerInner);
+                    targetMarkerInner.Dispose();
+                    targetMarkerOuter.TransformBy(currentUCS);
+                    targetMarkerOuter.ColorIndex = (ccm.NodeId == highlighted) ? 1 : 4;
+                    m_SelectedPartPortMarkers[ccm.NodeId] = targetMarkerOuter;
+                    PreviewEntityAdd(targetMarkerOuter);
+                  }
+                  else
+                  {
+                    Solid3d targetMarkerCirc = new Solid3d();
+                    targetMarkerCirc.SetDatabaseDefaults(Application.DocumentManager.MdiActiveDocument.Database);
+                    targetMarkerCirc.ColorIndex = (ccm.NodeId == highlighted) ? 1 : 4;
+                    targetMarkerCirc.CreateTorus(portProfile.NominalWidth / 2.0, portProfile.NominalWidth / 40.0);
+                    targetMarkerCirc.TransformBy(currentUCS);
+                    m_SelectedPartPortMarkers[ccm.NodeId] = targetMarkerCirc;
+                    PreviewEntityAdd(targetMarkerCirc);
+                  }
+
+                  portProfile.Close();
                 }
-                else
-                {
-                  // Use the direction tangent to the PartModel at this connector
-                  Vector3d directionTangent = m_SelectedPartPreviewMemberEntity.GetLayoutNodeDirectionAtPoint(ccm.Point);
-                  ptNormal = directionTangent.GetNormal();
-                }
-
-                // Define a roll vector (as though at point 0,0,0)
-                Vector3d rotationVector = m_SelectedPartPreviewMemberEntity.GetLayoutNodeProfileDefinitionRotationDirection(ccm.NodeId);
-
-                // Define a crossing-vectors (as though at point 0,0,0)
-                Vector3d rotationVector2 = rotationVector.GetNormal();
-                Vector3d ptNormal2 = ptNormal.GetNormal();
-                Vector3d crossVector = ptNormal2.CrossProduct(rotationVector2).GetNormal();
-
-                // Align the coordinate system for this point, using the member's orientation
-                Matrix3d currentUCS = Matrix3d.AlignCoordinateSystem(
-                  Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis, Vector3d.ZAxis,
-                  ccm.Point,                                         // translated amount
-                  rotationVector2,                                             // +X
-                  crossVector,                                            // +Y
-                  ptNormal2);
-
-                if (portProfile.ProfileShape == BuiltInShape.Rectangular)
-                {
-                  // Simple rectangular port
-                  double ext_fac = Math.Min(portProfile.NominalWidth, portProfile.NominalHeight) / 40.0;
-                  // Rectangular Port
-                  Solid3d targetMarkerOuter = new Solid3d();
-                  targetMarkerOuter.SetDatabaseDefaults(Application.DocumentManager.MdiActiveDocument.Database);
-                  targetMarkerOuter.CreateBox(portProfile.NominalWidth + ext_fac, portProfile.NominalHeight + ext_fac, ext_fac);
-                  Solid3d targetMarkerInner = new Solid3d();
-                  targetMarkerInner.CreateBox(portProfile.NominalWidth - ext_fac, portProfile.NominalHeight - ext_fac, ext_fac * 2.0);
-                  targetMarkerOuter.BooleanOperation(BooleanOperationType.BoolSubtract, targetMarkerInner);
-                  targetMarkerInner.Dispose();
-                  targetMarkerOuter.TransformBy(currentUCS);
-                  targetMarkerOuter.ColorIndex = (ccm.NodeId == highlighted) ? 1 : 4;
-                  m_SelectedPartPortMarkers[ccm.NodeId] = targetMarkerOuter;
-                  PreviewEntityAdd(targetMarkerOuter);
-                }
-                else
-                {
-                  Solid3d targetMarkerCirc = new Solid3d();
-                  targetMarkerCirc.SetDatabaseDefaults(Application.DocumentManager.MdiActiveDocument.Database);
-                  targetMarkerCirc.ColorIndex = (ccm.NodeId == highlighted) ? 1 : 4;
-                  targetMarkerCirc.CreateTorus(portProfile.NominalWidth / 2.0, portProfile.NominalWidth / 40.0);
-                  targetMarkerCirc.TransformBy(currentUCS);
-                  m_SelectedPartPortMarkers[ccm.NodeId] = targetMarkerCirc;
-                  PreviewEntityAdd(targetMarkerCirc);
-                }
-
-                portProfile.Close();
               }
             }
           }
-        }
 
-        tr.Abort();
+          tr.Abort();
+        }
       }
     }
 
@@ -340,7 +342,11 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             MainProgressBarStatusMessage.Caption = Localizer.Instance.GetLocalizedString("Status.NoMEPMember");
             MainProgressBarStatusMessage.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
           }
+          else
+            Main.UniversalExceptionHandler(this, ex, null);
         }
+        else
+          Main.UniversalExceptionHandler(this, ex, null);
       }
     }
 
