@@ -104,7 +104,7 @@ namespace MEPIFCDictEdit.Tests
 		}
 
 		[Theory]
-		[InlineData(PropertyType.USER_PROPERTY, -1)]
+		[InlineData(PropertyType.Property, -1)]
 		[InlineData(PropertyType.Translation, 0)]
 		[InlineData(PropertyType.RotateAroundX, 1)]
 		[InlineData(PropertyType.RotateAroundY, 2)]
@@ -127,12 +127,12 @@ namespace MEPIFCDictEdit.Tests
 		{
 			IFCDictionaryDataSet saved = new IFCDictionaryDataSet();
 			DictionaryDataTable part = saved.Lookup(Guid.NewGuid(), true);
-			AddRow(part, PropertyType.ctPSet, DictionaryDataTable.PropIFCPSetName, "Pset_Pipe", IfcValue.ValueType.IfcLabel);
-			AddRow(part, PropertyType.ctProperty, "Size", "  D1 * 2 <&> ", IfcValue.ValueType.IfcLengthMeasure)[DictionaryDataTable.ColResult] = 5.0;
+			AddRow(part, PropertyType.PSet, DictionaryDataTable.PropIFCPSetName, "Pset_Pipe", IfcValue.ValueType.IfcLabel);
+			AddRow(part, PropertyType.Property, "Size", "  D1 * 2 <&> ", IfcValue.ValueType.IfcLengthMeasure)[DictionaryDataTable.ColResult] = 5.0;
 			AddRow(part, PropertyType.Translation, "Displacement", new[] { "1", "", "N / 2" }, IfcValue.ValueType.IfcVectorOrDirection);
 			AddRow(part, PropertyType.Port, "Port[2].Index", 2, IfcValue.ValueType.Int32Value);
 			AddRow(part, PropertyType.Port, "Port[2].Length", 0.1 + 0.2, IfcValue.ValueType.DoubleValue);
-			AddRow(saved.Lookup(IFCDictionaryDataSet.GenerateProxyTableName(1, 2), true), PropertyType.ctPSet, "N", "<Unnamed>", IfcValue.ValueType.IfcLabel);
+			AddRow(saved.Lookup(IFCDictionaryDataSet.GenerateProxyTableName(1, 2), true), PropertyType.PSet, "N", "<Unnamed>", IfcValue.ValueType.IfcLabel);
 			string path = Path.GetTempFileName();
 			saved.Save(path);
 			IFCDictionaryDataSet loaded = new IFCDictionaryDataSet();

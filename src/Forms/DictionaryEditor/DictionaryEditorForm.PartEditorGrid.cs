@@ -43,7 +43,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
                   switch (_type)
                   {
-                     case (short)PropertyType.Option:
+                     case (short)PropertyType.Property:
                         {
                            IFCPropertySetTemplates.IFCPropertySetTemplate _template = null;
                            if (m_SelectedPartTreeNodeData.IsDomainType)
@@ -150,7 +150,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             }
             switch ((short)_row.Row[DictionaryDataTable.ColType])
             {
-               case (short)PropertyType.Option:
+               case (short)PropertyType.Property:
                   this.UpdatePreviewPorts(-1);
                   this.SelectedPartEditorGridMainView.Columns[DictionaryDataTable.ColName].OptionsColumn.AllowEdit = true;
                   this.SelectedPartEditorGridMainView.Columns[DictionaryDataTable.ColValue].OptionsColumn.AllowEdit = true;
@@ -210,7 +210,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             {
                switch (_dataType)
                {
-                  case (short)MEPIFCCommon.Data.PropertyType.Option:
+                  case (short)MEPIFCCommon.Data.PropertyType.Property:
                      {
                         IFCPropertySetTemplates.IFCPropertySetTemplate _template = null;
                         if (m_SelectedPartTreeNodeData.IsDomainType)

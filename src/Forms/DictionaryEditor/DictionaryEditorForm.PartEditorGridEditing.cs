@@ -57,7 +57,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 				e.RepositoryItem = RITTextEdit;
 				switch ((System.Int16)drv.Row[DictionaryDataTable.ColType])
 				{
-					case (System.Int16)PropertyType.ctPSet:
+					case (System.Int16)PropertyType.PSet:
                         if (e.Column.FieldName == DictionaryDataTable.ColValue)
 						{
 							RITTextEdit.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
@@ -66,7 +66,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							RITTextEdit.ReadOnly = false;
 						}
 						break;
-					case (System.Int16)PropertyType.ctProperty:
+					case (System.Int16)PropertyType.Property:
 						if (e.Column.FieldName == DictionaryDataTable.ColName)
 						{
 							RITTextEdit.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
@@ -133,11 +133,11 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 						if (e.Column.FieldName == DictionaryDataTable.ColValue)
                             RITTextEdit.ReadOnly = false;
 						break;
-					case (System.Int16)PropertyType.ctClassification:
+					case (System.Int16)PropertyType.Translation:
 						if (e.Column.FieldName == DictionaryDataTable.ColValue)
 							e.RepositoryItem = RITVectorEdit;
 						break;
-					case (System.Int16)PropertyType.ctPort:
+					case (System.Int16)PropertyType.Port:
 						if (e.Column.FieldName == DictionaryDataTable.ColValue)
 						{
 							string[] portName = _portNameSplit.Split(drv.Row[DictionaryDataTable.ColName].ToString());
@@ -191,7 +191,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 				dt.BeginLoadData();
 				try
 				{
-					DataRow[] drs = dt.Select(string.Format("{0}={1}", DictionaryDataTable.ColType, (int)PropertyType.ctPSet));
+					DataRow[] drs = dt.Select(string.Format("{0}={1}", DictionaryDataTable.ColType, (int)PropertyType.PSet));
 					if (drs.Length == 1)
 						drs[0][DictionaryDataTable.ColValue] = template.Name;
 				}
@@ -203,7 +203,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 					DataRow dr = dt.NewRow();
 					dr[DictionaryDataTable.ColCATALOGID] = System.Guid.Empty.ToString("D").ToUpper(CultureInfo.InvariantCulture);
 					dr[DictionaryDataTable.ColPARTID] = System.Guid.Empty.ToString("D").ToUpper(CultureInfo.InvariantCulture);
-					dr[DictionaryDataTable.ColType] = PropertyType.ctProperty;
+					dr[DictionaryDataTable.ColType] = PropertyType.Property;
 					dr[DictionaryDataTable.ColWeight] = weight--;
 					dr[DictionaryDataTable.ColGroup] = PropertyGroup.Classification;
 					dr[DictionaryDataTable.ColName] = dr[DictionaryDataTable.ColName] = kvp.Key;
@@ -227,7 +227,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 			DataRow dr = dt.NewRow();
 			dr[DictionaryDataTable.ColCATALOGID] = System.Guid.Empty.ToString("D").ToUpper(CultureInfo.InvariantCulture);
 			dr[DictionaryDataTable.ColPARTID] = System.Guid.Empty.ToString("D").ToUpper(CultureInfo.InvariantCulture);
-			dr[DictionaryDataTable.ColType] = PropertyType.ctPSet;
+			dr[DictionaryDataTable.ColType] = PropertyType.PSet;
 			dr[DictionaryDataTable.ColWeight] = 100;
 			dr[DictionaryDataTable.ColGroup] = PropertyGroup.Name;
 			dr[DictionaryDataTable.ColName] = DictionaryDataTable.PropIFCPSetName;
@@ -364,7 +364,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 					short type = (short)drv.Row[DictionaryDataTable.ColType];
 					switch (type)
 					{
-						case (System.Int16)PropertyType.ctProperty:
+						case (System.Int16)PropertyType.Property:
 							IFCPropertySetTemplate template = null;
 							if (m_SelectedPartTreeNodeData.IsDomainType)
 								template = m_IFCPropSetTemplates.GetTemplateFor(IFCPropertySetTemplate.ProxyDomain, IFCPropertySetTemplate.ProxyPartType);
@@ -377,7 +377,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 								e.Value = enu.Inverse[e.Value.ToString()];
 							}
 							break;
-						case (System.Int16)PropertyType.ctPort:
+						case (System.Int16)PropertyType.Port:
 							e.Value = (int)(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)Enum.Parse(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), e.Value.ToString());
 							break;
 					}

@@ -38,7 +38,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 						dr = dict.NewRow();
 							dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 							dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-							dr[DictionaryDataTable.ColType] = PropertyType.MEP_PORT_PROPERTY;
+							dr[DictionaryDataTable.ColType] = PropertyType.Port;
 							dr[DictionaryDataTable.ColWeight] = 30;
 							dr[DictionaryDataTable.ColGroup] = PropertyGroup.GEOMETRIC;
 							dr[DictionaryDataTable.ColName] = "Port[" + ccm.NodeId + "].Index";
@@ -53,7 +53,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 						dr = dict.NewRow();
 							dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 							dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-							dr[DictionaryDataTable.ColType] = PropertyType.MEP_PORT_PROPERTY;
+							dr[DictionaryDataTable.ColType] = PropertyType.Port;
 							dr[DictionaryDataTable.ColWeight] = 30;
 							dr[DictionaryDataTable.ColGroup] = PropertyGroup.GEOMETRIC;
 							dr[DictionaryDataTable.ColName] = "Port[" + ccm.NodeId + "].Length";
@@ -69,7 +69,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							dr = dict.NewRow();
 								dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 								dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-								dr[DictionaryDataTable.ColType] = PropertyType.MEP_PORT_PROPERTY;
+								dr[DictionaryDataTable.ColType] = PropertyType.Port;
 								dr[DictionaryDataTable.ColWeight] = 30;
 								dr[DictionaryDataTable.ColGroup] = PropertyGroup.GEOMETRIC;
 								dr[DictionaryDataTable.ColName] = "Port[" + ccm.NodeId + "].ConnectorDiameter";
@@ -84,7 +84,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							dr = dict.NewRow();
 								dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 								dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-								dr[DictionaryDataTable.ColType] = PropertyType.MEP_PORT_PROPERTY;
+								dr[DictionaryDataTable.ColType] = PropertyType.Port;
 								dr[DictionaryDataTable.ColWeight] = 30;
 								dr[DictionaryDataTable.ColGroup] = PropertyGroup.GEOMETRIC;
 								dr[DictionaryDataTable.ColName] = "Port[" + ccm.NodeId + "].ConnectorWidth";
@@ -99,7 +99,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							dr = dict.NewRow();
 								dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 								dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-								dr[DictionaryDataTable.ColType] = PropertyType.MEP_PORT_PROPERTY;
+								dr[DictionaryDataTable.ColType] = PropertyType.Port;
 								dr[DictionaryDataTable.ColWeight] = 30;
 								dr[DictionaryDataTable.ColGroup] = PropertyGroup.GEOMETRIC;
 								dr[DictionaryDataTable.ColName] = "Port[" + ccm.NodeId + "].ConnectionType";
@@ -114,7 +114,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							dr = dict.NewRow();
 								dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 								dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-								dr[DictionaryDataTable.ColType] = PropertyType.MEP_PORT_PROPERTY;
+								dr[DictionaryDataTable.ColType] = PropertyType.Port;
 								dr[DictionaryDataTable.ColWeight] = 30;
 								dr[DictionaryDataTable.ColGroup] = PropertyGroup.GEOMETRIC;
 								dr[DictionaryDataTable.ColName] = "Port[" + ccm.NodeId + "].ConnectorOuterDiameter";
@@ -156,9 +156,9 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 				DataRow dr = dict.NewRow();
 					dr[DictionaryDataTable.ColCATALOGID] = this.m_SelectedPartTreeNodeData.CatalogID.ToString("D").ToUpper();
 					dr[DictionaryDataTable.ColPARTID] = this.m_SelectedPartTreeNodeData.PartID.ToString("D").ToUpper();
-					dr[DictionaryDataTable.ColType] = PropertyType.USER_PROPERTY;
+					dr[DictionaryDataTable.ColType] = PropertyType.Property;
 					dr[DictionaryDataTable.ColWeight] = 10;
-					dr[DictionaryDataTable.ColGroup] = PropertyGroup.GENERAL;
+					dr[DictionaryDataTable.ColGroup] = PropertyGroup.User;
 					dr[DictionaryDataTable.ColName] = propname;
 					dr[DictionaryDataTable.ColIndex] = 0;
 					dr[DictionaryDataTable.ColLabel] = string.Empty;
@@ -263,7 +263,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							pt = (PropertyType)drv.Row[DictionaryDataTable.ColType];
 						}catch{
 						}
-						if(PropertyType.USER_PROPERTY == pt
+						if(PropertyType.Property == pt
 								|| PropertyType.EXT_ENGINE_PROPERTY == pt
 								|| PropertyType.MEP_CONNECTOR_PROPERTY == pt
 								|| PropertyType.MEP_PIPE_PROPERTY == pt

@@ -416,9 +416,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
           PropertyType type = (PropertyType)currentRow[DictionaryDataTable.ColType];
           // First, handle the scalars and enums
-          if ((type == PropertyType.PropertyScalar) || (type == PropertyType.PropertyScalarEnum)
-                || (type == PropertyType.PropertyClassificationScalar) || (type == PropertyType.PropertyClassificationScalarEnum)
-                || (type == PropertyType.PropertyClassificationScalarBool))
+          if ((type == PropertyType.Property) || (type == PropertyType.PropertyScalarEnum) || (type == PropertyType.Bool))
           {
             try
             {
@@ -442,7 +440,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             }
           }
           // Next, the vectors
-          if (type == PropertyType.PropertyVector)
+          if (type == PropertyType.Translation)
           {
             try
             {
