@@ -54,7 +54,7 @@ namespace MEPIFCDictEdit
 
     #region Public functions
 
-    public new IDisposable this[int index]
+    public IDisposable this[int index]
     {
       get
       {

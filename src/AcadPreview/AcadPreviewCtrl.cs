@@ -228,7 +228,7 @@ namespace AcadPreview
           // with 1.0,1.0 the size of the paper the NDC space.
           // TransformBy() from NDC space to WCS space.
           Vector3d vector = new Autodesk.AutoCAD.Geometry.Vector3d(-(p.X - m_LastPoint.X), 
-              (double)(e.Location.Y - m_LastPoint.Y), 
+              (e.Location.Y - m_LastPoint.Y), 
               0f);
           vector = vector.TransformBy(View.ViewingMatrix * View.WorldToDeviceMatrix.Inverse());
           View.Dolly(vector);

@@ -141,7 +141,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
     private List<Entity> m_PreviewEntities = new List<Entity>();  // This is the list of all entities that are added to the Preview
 
-    private IntPtr _hook = new IntPtr(0);
+    private IntPtr _hook = IntPtr.Zero;
 
     private Regex _portNameSplit = new Regex(@"(?:Port\[)(\d+)(?:\]\.)(\w+)");
 
@@ -313,8 +313,8 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
         MEPIFCDictEdit.Settings.GlobalSettings.Instance.CurrentFileName = Localizer.Instance.GetLocalizedString("File.Unnamed");
         UpdateFormCaption();
 
-        _hookProc = new HookProc(MyHook);
-        _hook = SetWindowsHookEx(2 /* WH_KEYBOARD */, _hookProc, new System.Runtime.InteropServices.HandleRef(null, IntPtr.Zero), GetCurrentThreadId());
+        _hookProc = new HookProc(KeyboardHook);
+        _hook = SetWindowsHookEx(WH_KEYBOARD, _hookProc, new System.Runtime.InteropServices.HandleRef(null, IntPtr.Zero), GetCurrentThreadId());
 
         #endregion
 
@@ -340,13 +340,13 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
     // Enable the DomainType Hierarchy tree if the user presses <Ctrl><Alt>+P while the DictionaryEditor form
     // is active (in focus) only ...
-    private IntPtr MyHook(int nCode, IntPtr wParam, IntPtr lParam)
+    private IntPtr KeyboardHook(int nCode, IntPtr wParam, IntPtr lParam)
     {
-      if (!(DomainTypeHierarchyPage.PageVisible) && nCode == 0 && wParam.ToInt32() == 80)
+      if (!(DomainTypeHierarchyPage.PageVisible) && nCode == 0 && wParam.ToInt32() == (int)Keys.P)
       {
-        bool keyIsPressed = (GetAsyncKeyState(0x11) & 0x8000) == 0x8000; // CTRL
-        bool keyIsPressed2 = (GetAsyncKeyState(0x12) & 0x8000) == 0x8000; // ALT
-        if (keyIsPressed && keyIsPressed2)
+        bool ctrlIsPressed = (GetAsyncKeyState(VK_CONTROL) & 0x8000) == 0x8000;
+        bool altIsPressed = (GetAsyncKeyState(VK_MENU) & 0x8000) == 0x8000;
+        if (ctrlIsPressed && altIsPressed)
         {
           DomainTypeHierarchyPage.PageVisible = true;
           ElementSourceTab.SelectedTabPage = DomainTypeHierarchyPage;
@@ -354,7 +354,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
           if (_hook.ToInt32() != 0)
             UnhookWindowsHookEx(new System.Runtime.InteropServices.HandleRef(null, _hook));
 
-          _hook = new IntPtr(0);
+          _hook = IntPtr.Zero;
         }
       }
 

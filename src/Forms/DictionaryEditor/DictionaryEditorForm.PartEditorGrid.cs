@@ -248,11 +248,6 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
                      break;
                }
             }
-            else if (this.SelectedPartEditorGridMainView.FocusedColumn.FieldName == DictionaryDataTable.ColValueType)
-            {
-               string _selectedItem = RITDropDownForPartEdit.Items[_combobox.SelectedIndex].ToString();
-               IfcValue.ValueType _val = (IfcValue.ValueType)Enum.Parse(typeof(IfcValue.ValueType), "Ifc" + _selectedItem, true);
-            }
          }
          catch
          {
@@ -303,7 +298,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
       }
       #endregion
 
-      #region IFCDictioaryDataTableToolbar
+      #region IFCDictionaryDataTableToolbar
       private void InitializePartEditorGridToolbarEventHandlers()
       {
          BtnAddUserProperty.ItemClick += new ItemClickEventHandler(BtnAddUserProperty_ItemClick);
@@ -413,7 +408,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             _dataRow[DictionaryDataTable.ColResult] = string.Empty;
             _dataRow[DictionaryDataTable.ColValue] = 0.0;
             _dataRow[DictionaryDataTable.ColValueType] = IfcValue.ValueType.IfcPlaneAngleMeasure;
-            _dataRow[DictionaryDataTable.ColStatus] = 0;
+            _dataRow[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
             _dataRow[DictionaryDataTable.ColErrorMsg] = string.Empty;
             _dataTable.Rows.Add(_dataRow);
             this.SelectedPartEditorGridMainView.EndDataUpdate();
@@ -454,7 +449,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
             _dataRow[DictionaryDataTable.ColResult] = string.Empty;
             _dataRow[DictionaryDataTable.ColValue] = new string[] { "0", "0", "0" };
             _dataRow[DictionaryDataTable.ColValueType] = IfcValue.ValueType.IfcVectorOrDirection;
-            _dataRow[DictionaryDataTable.ColStatus] = 0;
+            _dataRow[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
             _dataRow[DictionaryDataTable.ColErrorMsg] = string.Empty;
             _dataTable.Rows.Add(_dataRow);
             this.SelectedPartEditorGridMainView.EndDataUpdate();

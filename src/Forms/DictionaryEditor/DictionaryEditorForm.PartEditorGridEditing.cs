@@ -111,25 +111,25 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
                             RITDropDownForPartEdit.Items.BeginUpdate();
                             RITDropDownForPartEdit.Items.Clear();
                             RITDropDownForPartEdit.Sorted = false;
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)23).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)24).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)25).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcInteger).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcReal).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcIdentifier).Substring(3));
 							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcLabel).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)29).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)16).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)8).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)7).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)13).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)12).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)18).Substring(3));
-							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), (IfcValue.ValueType)1).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcText).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcLengthMeasure).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcAreaMeasure).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcVolumeMeasure).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcPlaneAngleMeasure).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcMassMeasure).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcPositiveLengthMeasure).Substring(3));
+							RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(IfcValue.ValueType), IfcValue.ValueType.IfcBoolean).Substring(3));
 							RITDropDownForPartEdit.Items.EndUpdate();
 							e.RepositoryItem = RITDropDownForPartEdit;
 						}
 						break;
-					case 4:
-					case 5:
-					case 6:
+					case (System.Int16)PropertyType.RotateAroundX:
+					case (System.Int16)PropertyType.RotateAroundY:
+					case (System.Int16)PropertyType.RotateAroundZ:
 						if (e.Column.FieldName == DictionaryDataTable.ColValue)
                             RITTextEdit.ReadOnly = false;
 						break;
@@ -146,18 +146,18 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 								RITDropDownForPartEdit.Items.BeginUpdate();
 								RITDropDownForPartEdit.Items.Clear();
 								RITDropDownForPartEdit.Sorted = false;
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)0));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)1));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)2));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)3));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)4));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)5));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)6));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)7));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)8));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)9));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)10));
-								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), (Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment)11));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.BRAZED));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.COMPRESSION));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.FLANGED));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.GROOVED));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.OUTSIDESLEEVE));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.SOLDERED));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.SWEDGE));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.THREADED));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.WELDED));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.OTHER));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.NONE));
+								RITDropDownForPartEdit.Items.Add(Enum.GetName(typeof(Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment), Pset_DistributionPortPipe.PEnum_PipeEndStyleTreatment.UNSET));
 								RITDropDownForPartEdit.Items.EndUpdate();
 								e.RepositoryItem = RITDropDownForPartEdit;
 							}
@@ -206,13 +206,13 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 					dr[DictionaryDataTable.ColType] = PropertyType.Property;
 					dr[DictionaryDataTable.ColWeight] = weight--;
 					dr[DictionaryDataTable.ColGroup] = PropertyGroup.Classification;
-					dr[DictionaryDataTable.ColName] = dr[DictionaryDataTable.ColName] = kvp.Key;
+					dr[DictionaryDataTable.ColName] = kvp.Key;
 					dr[DictionaryDataTable.ColIndex] = 0;
 					dr[DictionaryDataTable.ColLabel] = kvp.Value.Label;
 					dr[DictionaryDataTable.ColResult] = string.Empty;
 					dr[DictionaryDataTable.ColValue] = kvp.Value.HasDefaultValue ? kvp.Value.DefaultValue : string.Empty;
 					dr[DictionaryDataTable.ColValueType] = kvp.Value.Type;
-					dr[DictionaryDataTable.ColStatus] = 0;
+					dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 					dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 					dt.Rows.Add(dr);
 				}
@@ -241,7 +241,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 		#endregion
 		#region part editor grid event handlers
 
-		#region grid2 member and event handlers
+		#region data source, validation and cell change handlers
 		private void SelectedPartEditorGrid_DataSourceChanged(object sender, EventArgs e)
 		{
 			try
@@ -255,9 +255,9 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 					GDLPreviewImage.Image = null;
 					GDLPreviewImage.Tag = null;
 					if (SelectedPartEditorGrid.DataSource == null)
-						throw new Exception(string.Empty); ;
+						throw new Exception(string.Empty);
 					if (!m_SelectedPartTreeNodeData.IsCatalogEntry && !m_SelectedPartTreeNodeData.IsDomainType)
-						throw new Exception(string.Empty); ;
+						throw new Exception(string.Empty);
 					try
 					{
 						SelectedPartEditorGridMainView.Columns[DictionaryDataTable.ColName].AppearanceHeader.TextOptions.HAlignment = DC.HorzAlignment.Near;

@@ -47,7 +47,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							dr[DictionaryDataTable.ColResult] = string.Empty;
 							dr[DictionaryDataTable.ColValue] = ccm.NodeId;
 							dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.Int32Value;
-							dr[DictionaryDataTable.ColStatus] = 0;
+							dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 							dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 							dict.Rows.Add(dr);
 						dr = dict.NewRow();
@@ -62,7 +62,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 							dr[DictionaryDataTable.ColResult] = string.Empty;
 							dr[DictionaryDataTable.ColValue] = 0.0;
 							dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.DoubleValue;
-							dr[DictionaryDataTable.ColStatus] = 0;
+							dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 							dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 							dict.Rows.Add(dr);
 						if(ccm.Domain == Domain.DomainHvac){
@@ -78,7 +78,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 								dr[DictionaryDataTable.ColResult] = string.Empty;
 								dr[DictionaryDataTable.ColValue] = 0.0;
 								dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.DoubleValue;
-								dr[DictionaryDataTable.ColStatus] = 0;
+								dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 								dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 								dict.Rows.Add(dr);
 							dr = dict.NewRow();
@@ -93,7 +93,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 								dr[DictionaryDataTable.ColResult] = string.Empty;
 								dr[DictionaryDataTable.ColValue] = 0.0;
 								dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.DoubleValue;
-								dr[DictionaryDataTable.ColStatus] = 0;
+								dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 								dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 								dict.Rows.Add(dr);
 							dr = dict.NewRow();
@@ -108,7 +108,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 								dr[DictionaryDataTable.ColResult] = string.Empty;
 								dr[DictionaryDataTable.ColValue] = 0;
 								dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.Int32Value;
-								dr[DictionaryDataTable.ColStatus] = 0;
+								dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 								dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 								dict.Rows.Add(dr);
 							dr = dict.NewRow();
@@ -123,7 +123,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 								dr[DictionaryDataTable.ColResult] = string.Empty;
 								dr[DictionaryDataTable.ColValue] = 0.0;
 								dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.DoubleValue;
-								dr[DictionaryDataTable.ColStatus] = 0;
+								dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 								dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 								dict.Rows.Add(dr);
 						}
@@ -165,7 +165,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 					dr[DictionaryDataTable.ColResult] = string.Empty;
 					dr[DictionaryDataTable.ColValue] = string.Empty;
 					dr[DictionaryDataTable.ColValueType] = IfcValue.ValueType.UnicodeText;
-					dr[DictionaryDataTable.ColStatus] = 0;
+					dr[DictionaryDataTable.ColStatus] = (int)DictionaryDataStatus.Valid;
 					dr[DictionaryDataTable.ColErrorMsg] = string.Empty;
 					dict.Rows.Add(dr);
 				SelectedPartEditorGridMainView.EndDataUpdate();

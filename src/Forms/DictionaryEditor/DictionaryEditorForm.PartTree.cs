@@ -47,7 +47,6 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
                     return;
                 }
                 if ((treeNodeData.IsCatalogEntry == true) || (treeNodeData.IsDomainType == true)) {
-                    new TreeNodeData(this.m_SelectedPartTreeNodeData);
                     this.m_SelectedPartTreeNodeData.Domain = treeNodeData.Domain;
                     this.m_SelectedPartTreeNodeData.PartType = treeNodeData.PartType;
                     this.m_SelectedPartTreeNodeData.CatalogID = treeNodeData.CatalogID;
@@ -55,7 +54,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
                     this.m_SelectedPartTreeNodeData.PartSubType = treeNodeData.PartSubType;
                     if (this.m_SelectedPartTreeNodeData.IsDomainType == true) {
                         this.SelectedPartText.Text = String.Format(" {0} » {1} ", Utility.GetLocalString(this.m_SelectedPartTreeNodeData.Domain), Utility.GetLocalString(this.m_SelectedPartTreeNodeData.PartType));
-                        this.InitializeIFCPropertySetTemplatesDropDown(-1, -1);
+                        this.InitializeIFCPropertySetTemplatesDropDown(Data.IFCPropertySetTemplates.IFCPropertySetTemplate.ProxyDomain, Data.IFCPropertySetTemplates.IFCPropertySetTemplate.ProxyPartType);
                         this.IFCPropertySetTemplatesDropDown.Enabled = true;
                     }
                     else if (this.m_SelectedPartTreeNodeData.IsCatalogEntry == true) {

@@ -104,8 +104,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
           PreviewEntityAdd(m_SelectedPartPreviewMemberEntity);
 
           // extents for the UCS...
-          double ext_fac = m_SelectedPartPreviewMemberEntity.GeometricExtents.MinPoint.DistanceTo(m_SelectedPartPreviewMemberEntity.GeometricExtents.MaxPoint) * 0.5;
-          ext_fac = m_ucs_axis_size;
+          double ext_fac = m_ucs_axis_size;
           if (m_current_dwg_measurement == MeasurementValue.English)
           {
             ext_fac /= 25.4;

@@ -50,7 +50,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
     /// </summary>
     public partial class DictionaryEditorForm : DevExpress.XtraEditors.XtraForm
     {
-        #region [...]
+        #region Constants and members
 
         public const int WH_KEYBOARD = 2;
         public const short VK_SHIFT = 0x10;
@@ -130,7 +130,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
         #endregion
 
-        #region [...]
+        #region Event guards
 
         bool IFCPropertySetTemplatesDropDown_PreventSelectedIndexChangedEvent = false;
 
@@ -229,7 +229,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
         private DevExpress.XtraBars.BarStaticItem MainProgressBarStatusMessage;
         private DevExpress.XtraBars.BarButtonItem BtnAddPorts;
 
-        #region [...]
+        #region Win32 imports
 
         [DllImport("user32.dll", EntryPoint = "SetWindowsHookEx", CharSet = CharSet.Auto)]
         static extern IntPtr SetWindowsHookEx(int hookid, HookProc pfnhook, HandleRef hinst, int threadid);
@@ -248,7 +248,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
         #endregion
 
-        #region [...]
+        #region File and help commands
 
         /// <summary>
         /// Main toolbar event handlers (File).
@@ -534,7 +534,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor
 
         #endregion
 
-        #region [...]
+        #region Catalog part data grid
 
         /// <summary>
         /// Event handlers for the CatalogPartTable grid.
