@@ -19,6 +19,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
     using DevExpress.XtraTreeList;
     using DevExpress.XtraTreeList.Nodes;
     using MEPIFCDictEdit.Data;
+    using MEPIFCDictEdit.Data.IFCPropertySetTemplates;
 
     public partial class DictionaryEditorForm : DevExpress.XtraEditors.XtraForm {
 
@@ -54,7 +55,7 @@ namespace MEPIFCDictEdit.Forms.DictionaryEditor {
                     this.m_SelectedPartTreeNodeData.PartSubType = treeNodeData.PartSubType;
                     if (this.m_SelectedPartTreeNodeData.IsDomainType == true) {
                         this.SelectedPartText.Text = String.Format(" {0} » {1} ", Utility.GetLocalString(this.m_SelectedPartTreeNodeData.Domain), Utility.GetLocalString(this.m_SelectedPartTreeNodeData.PartType));
-                        this.InitializeIFCPropertySetTemplatesDropDown(Data.IFCPropertySetTemplates.IFCPropertySetTemplate.ProxyDomain, Data.IFCPropertySetTemplates.IFCPropertySetTemplate.ProxyPartType);
+                        this.InitializeIFCPropertySetTemplatesDropDown(IFCPropertySetTemplate.ProxyDomain, IFCPropertySetTemplate.ProxyPartType);
                         this.IFCPropertySetTemplatesDropDown.Enabled = true;
                     }
                     else if (this.m_SelectedPartTreeNodeData.IsCatalogEntry == true) {
